@@ -12,6 +12,7 @@ namespace BelraRio.Magnifier
 	public partial class MagnifierWindow : Window
 	{
 		private DispatcherTimer timer;
+		private RawInputReceiveWindow rawInputWindow;
 
 		public MagnifierWindow()
 		{
@@ -57,6 +58,9 @@ namespace BelraRio.Magnifier
 			// The timer starts only once a window handle exists, and it samples the pointer every
 			// 100 ms.
 			this.timer.Start();
+
+			this.rawInputWindow = new RawInputReceiveWindow();
+			this.rawInputWindow.RawInput += this.RawInputWindow_RawInput;
 		}
 
 		protected override void OnClosed(EventArgs e) 
@@ -70,6 +74,13 @@ namespace BelraRio.Magnifier
 				// closes.
 				this.timer.Tick -= this.Timer_Tick;
 				this.timer = null;
+			}
+
+			if (this.rawInputWindow != null)
+			{
+				this.rawInputWindow.RawInput -= this.RawInputWindow_RawInput;
+				this.rawInputWindow.DestroyHandle();
+				this.rawInputWindow = null;
 			}
 		}
 
@@ -105,6 +116,15 @@ namespace BelraRio.Magnifier
             Win32.GetCursorPos(ref pt);
             Point point = new Point(pt.x, pt.y);
             this.Show(point);
+		}
+
+		#endregion
+
+		#region RawInput 事件
+
+		private void RawInputWindow_RawInput(object sender, RawInputPointArgs e)
+		{
+			this.Show(e.Point);
 		}
 
 		#endregion
