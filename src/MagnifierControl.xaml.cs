@@ -105,14 +105,11 @@ namespace BelraRio.Magnifier
 
 			this.MoveImage.Visibility = System.Windows.Visibility.Hidden;
 
-			// The capture origin uses the region size from the previous tick, because the size is
-			// recomputed only after this line. On the first tick both are zero, so the origin is
-			// the pointer itself.
-			Point point = new Point(mousePoint.X - (this.currentRegionWidth / 2.0d), mousePoint.Y - (this.currentRegionHeight / 2.0d));
 			// The source region shrinks as zoom grows. For example, a 320x240 lens at zoom 2
 			// captures a 160x120 area of the desktop.
 			this.currentRegionWidth = this.MagnifyShape.ActualWidth / this.Zoom;
 			this.currentRegionHeight = this.MagnifyShape.ActualHeight / this.Zoom;
+			Point point = new Point(mousePoint.X - (this.currentRegionWidth / 2.0d), mousePoint.Y - (this.currentRegionHeight / 2.0d));
 			BitmapSource bitmapSource =
 				(BitmapSource)ImageSourceCreater.CreateMagnifierImage(point, this.currentRegionWidth, this.currentRegionHeight);
 			if (bitmapSource != null)
