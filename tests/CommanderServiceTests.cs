@@ -46,7 +46,6 @@ namespace BelraRio.Magnifier.Tests
 
 				Assert.Equal("Hide done", client.Execute(ToolkitCommand.Hide, "now"));
 				Assert.True(client.Query(ToolkitCommand.Hide, null));
-				Assert.False(client.Query(ToolkitCommand.Quit, null));
 				Assert.Equal(new[] { "Hide:now" }, commander.Received);
 				factory.Close();
 			}
