@@ -131,11 +131,9 @@ namespace BelraRio.Magnifier
 
 		private System.Windows.Point GetPoint(Win32.HID_TOUCH_REPORT data)
 		{
-			System.Windows.Point finalPoint = new System.Windows.Point();
             Win32.POINT mousePoint = new Win32.POINT();
             Win32.GetCursorPos(ref mousePoint);
-            finalPoint = new System.Windows.Point(mousePoint.x, mousePoint.y);           
-			return finalPoint;
+			return new System.Windows.Point(mousePoint.x, mousePoint.y);
 		}
 
 		private void OnRawInput(object sender, RawInputPointArgs e)
