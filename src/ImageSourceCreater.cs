@@ -119,11 +119,11 @@ namespace BelraRio.Magnifier
                 bool isSuccessed = Win32.AttachThreadInput(currentThreadId, wndAtPointThread, true);
                 if (isSuccessed)
                 {
-                    int curPoint = Win32.GetCursor();
+                    int cursorHandle = Win32.GetCursor();
                     // The cursor is copied so the Icon does not wrap a shared system handle.
-                    int curSize = Win32.CopyIcon(curPoint);
+                    int cursorCopy = Win32.CopyIcon(cursorHandle);
 
-                    using (Icon cur = Icon.FromHandle(new IntPtr(curSize)))
+                    using (Icon cur = Icon.FromHandle(new IntPtr(cursorCopy)))
                     using (Bitmap curBmp = cur.ToBitmap())
                     using (Graphics g = Graphics.FromImage(bmp))
                         g.DrawImage(curBmp, new System.Drawing.Point(x, y));
