@@ -202,12 +202,12 @@ namespace BelraRio.Magnifier
 			{
 				Point mousePoint = e.GetPosition(this);
 				Point delta = new Point(mousePoint.X - this.lastPoint.X, mousePoint.Y - this.lastPoint.Y);
-				Size magnifierSize = new Size(this.ResizeShape.ActualWidth / 2.0d, this.ResizeShape.ActualHeight / 2.0d);
+				Size halfGripSize = new Size(this.ResizeShape.ActualWidth / 2.0d, this.ResizeShape.ActualHeight / 2.0d);
 
 				// The lens grows only once the pointer is past the centre of the grip, so a drag
 				// that starts inside the grip does not jump. Shrinking is applied at once and
 				// stops at MinWidth.
-				if (delta.X < 0 || mousePoint.X > this.Width - magnifierSize.Width)
+				if (delta.X < 0 || mousePoint.X > this.Width - halfGripSize.Width)
 				{
 					if ((this.Width + delta.X) >= this.MinWidth)
 					{
@@ -219,7 +219,7 @@ namespace BelraRio.Magnifier
 					}
 				}
 
-				if (delta.Y < 0 || mousePoint.Y > this.Height - magnifierSize.Height)
+				if (delta.Y < 0 || mousePoint.Y > this.Height - halfGripSize.Height)
 				{
 					if ((this.Height + delta.Y) >= this.MinHeight)
 					{
